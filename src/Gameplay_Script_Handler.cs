@@ -946,8 +946,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
     {
         // This checks that the control object exists; it does not check whether it is active.
         if (thirdPersonControl)
-            joystick.stopMovement = true;
-        gp_3.SetActive(false);
+            joystick.stopMovement = false;
+        gp_3.SetActive(true);
     }
 
     /// <summary>
@@ -1316,7 +1316,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             hide_all_game_play_buttons();
         }
 
-        StartCoroutine(delayedTimeScaler_Pause());
+        StartCoroutine("delayedTimeScaler_Pause");
 
         pause_dailoug.SetActive(true);
     }
@@ -1349,8 +1349,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
             show_all_game_play_buttons();
         }
 
-        // timeScale goes back to 1 here. If the 0.5-second pause delay is still pending when the
-        // game resumes, it will set the near-zero value afterwards.
+        // timeScale goes back to 1 here. A 0.5-second pause delay still pending is stopped, so it
+        // cannot set the near-zero value afterwards.
+        StopCoroutine("delayedTimeScaler_Pause");
         Time.timeScale = 1;
 
         pause_dailoug.SetActive(false);
