@@ -108,7 +108,7 @@ public static class Mission
             {
                 case Text text: parts.Add("text \"" + text.text + "\""); break;
                 case InputField field: parts.Add("field \"" + field.text + "\""); break;
-                case Image image: parts.Add("sprite " + (image.overrideSprite ?? image.sprite) + ", colour " + image.color); break;
+                case Image image: parts.Add("sprite " + ((image.overrideSprite ?? image.sprite)?.name ?? "none") + ", colour " + image.color); break;
                 case Slider slider: parts.Add("value " + slider.value.ToString("0.000", CultureInfo.InvariantCulture)); break;
                 case Button button: parts.Add(button.interactable ? "interactable" : "not interactable"); break;
                 case Outline outline: parts.Add(outline.enabled ? "outline on" : "outline off"); break;

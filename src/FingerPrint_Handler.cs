@@ -28,8 +28,8 @@ public class FingerPrint_Handler : MonoBehaviour
 
     /// <summary>
     /// Polls every 0.2 s while the finger is held. The check runs after maxFingerDetectors + 1
-    /// polls, e.g. 10 gives eleven waits, about 2.2 s. Releasing clears fingerPrintDetected and
-    /// inDetection, so a pending poll does nothing.
+    /// polls, e.g. 10 gives eleven waits, about 2.2 s. Both coroutines are started by name, so
+    /// releasing stops them; it also clears fingerPrintDetected and inDetection.
     /// </summary>
     IEnumerator delayedFingerCheck( )
     {
@@ -44,7 +44,7 @@ public class FingerPrint_Handler : MonoBehaviour
                 // Cleared before restarting; the next pass sets it again.
                 inDetection = false;
 
-                StartCoroutine ( delayedFingerCheck ( ) );
+                StartCoroutine ( "delayedFingerCheck" );
             }
 
             else if ( fingerPrintDetected && inDetection && inFingerDetectors == maxFingerDetectors )
@@ -58,8 +58,8 @@ public class FingerPrint_Handler : MonoBehaviour
 
     IEnumerator delayedScanningText( )
     {
-        // Cycles every 0.3 s until checkingFinger shows the access button, which ends the loop on
-        // the next pass.
+        // Cycles every 0.3 s until a release stops it, or checkingFinger shows the access button,
+        // which ends the loop on the next pass.
         if ( accessButton.activeSelf == false )
         {
             scanningText.gameObject.SetActive ( true );
@@ -72,7 +72,7 @@ public class FingerPrint_Handler : MonoBehaviour
             scanningText.text = "SCANNING...";
             yield return new WaitForSeconds ( 0.1f );
 
-            StartCoroutine ( delayedScanningText ( ) );
+            StartCoroutine ( "delayedScanningText" );
         }
 
         else
@@ -132,10 +132,10 @@ public class FingerPrint_Handler : MonoBehaviour
             fingerPrintDetected = true;
             greenBar.SetActive ( true ); 
             redLight.GetComponent<Image> ( ).sprite = redOn;
-            StartCoroutine ( delayedScanningText ( ) );
+            StartCoroutine ( "delayedScanningText" );
 
             // While inDelay is true, a press shows the bar and text but starts no check.
-            if ( !inDelay ) StartCoroutine ( delayedFingerCheck ( ) );
+            if ( !inDelay ) StartCoroutine ( "delayedFingerCheck" );
         }
 
         else if ( temp.Equals ( "Up" ) )

@@ -41,6 +41,8 @@ public class KeyCodePress : MonoBehaviour
             fakeKeyCodes_2[ i ] = Random.Range ( 0 , 9 ); 
             keyCodeHint[ RandomHintNumber ].text += vaultkeyCode[ i ].ToString(); 
         }
+        // The other two hints show the fake codes.
+        assignOtherHints ( RandomHintNumber );
     }
 
 	/// <summary>
