@@ -107,7 +107,7 @@ public static class MissionScene
 
         h.timerBg = Make("timerBg", null, false);
         h.mTimerScript = h.timerBg.AddComponent<TimeScript>();
-        h.mTimerScript.timerText = Make("timerText", h.timerBg).AddComponent<Text>();
+        h.timerBg.AddComponent<Text>();
 
         GameObject joystickParent = Make("joystickParent");
         h.joystick = Make("joystick", joystickParent).AddComponent<InvectorJoystick>();

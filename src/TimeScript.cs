@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level countdown on timerBg. TimerVal is the seconds left; at zero the level fails, once.
+/// The level countdown on timerBg. TimerVal is the seconds left, shown in the Text on the same
+/// object; at zero the level fails, once.
 /// </summary>
 public class TimeScript : MonoBehaviour
 {
     public float TimerVal;
-    public Text timerText;
 
     void Update()
     {
@@ -21,6 +21,6 @@ public class TimeScript : MonoBehaviour
             Gameplay_Script_Handler.gsh.level_fail_dailoug();
         }
         int secondsLeft = (int)System.Math.Ceiling(TimerVal);
-        timerText.text = (secondsLeft / 60).ToString("00") + ":" + (secondsLeft % 60).ToString("00");
+        GetComponent<Text>().text = (secondsLeft / 60).ToString("00") + ":" + (secondsLeft % 60).ToString("00");
     }
 }

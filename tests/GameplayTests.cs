@@ -43,7 +43,7 @@ public class GameplayTests : MissionTest
         Assert.Equal(155, gsh.mTimerScript.TimerVal);
 
         Do("wait 5");
-        Assert.Equal("02:30", Text("timerText"));
+        Assert.Equal("02:30", Text("timerBg"));
 
         Start(2, "wait 2", "send Gameplay openSecondaryObjective 10", "click Ok_dailoug_pressedSec");
         Assert.True(Active("mQuizCanvas"));
@@ -127,7 +127,7 @@ public class GameplayTests : MissionTest
         Assert.True(Active("level_fail"));
         Assert.False(Active("Level4"));
         Assert.Equal("levelFail", Part<AudioSource>("effectsSource").clip.name);
-        Assert.Equal("00:00", Text("timerText"));
+        Assert.Equal("00:00", Text("timerBg"));
         Do("wait 1");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "User Failed"));
         Assert.Equal(0.0000001f, Time.timeScale);

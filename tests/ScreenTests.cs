@@ -20,8 +20,11 @@ public class ScreenTests : MissionTest
     [Fact]
     public void ActionTriggersShowTheirScreenAndStopThePlayer()
     {
-        Start(3, "wait 2", "enter ActionTrigger");
+        Start(3, "wait 2");
+        gsh.joystick.direction = new Vector2(1, 0);
+        Do("enter ActionTrigger");
         Assert.True(Active("ActionButton"));
+        Assert.Equal(Vector2.zero, gsh.joystick.direction);
         Assert.True(gsh.joystick.stopMovement);
         Assert.False(Active("joystickParent"));
 
