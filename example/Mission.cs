@@ -91,7 +91,7 @@ public static class Mission
 
     static IEnumerable<GameObject> Named(string name)
     {
-        return Engine.Objects.Where(go => go.name == name).ToArray();
+        return Engine.Objects.Where(go => go.name == name);
     }
 
     /// <summary>

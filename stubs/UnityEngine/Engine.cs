@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static int? pendingScene;
         static bool inFrame;
+        static bool building;
 
         internal static int frameCount;
         internal static double scaledTime;
@@ -95,9 +96,7 @@ namespace UnityEngine
             }
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
-                if (!coroutine.owner.gameObject.activeInHierarchy)
-                    coroutine.done = true;
-                else if (coroutine.Ready)
+                if (coroutine.Ready)
                     coroutine.Step();
             }
             coroutines.RemoveAll(c => c.done);
@@ -135,8 +134,6 @@ namespace UnityEngine
                     coroutine.done = true;
             }
         }
-
-        static bool building;
 
         internal static void LoadScene(int buildIndex)
         {
