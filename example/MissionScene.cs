@@ -148,14 +148,15 @@ public static class MissionScene
     #region Screens
     /// <summary>
     /// The action button hands the player the hose, as its click wired in the scene does; the hose
-    /// stands above the levels, so its ray meets nothing on the way down to the level's fire.
+    /// stands above the levels, so its ray meets nothing on the way down to the level's fire, and
+    /// reaches the fire of the farthest level.
     /// </summary>
     static void BuildFireHose(Gameplay_Script_Handler h)
     {
         h.sprayingWater = true;
         h.hoseInHand_Person = Make("hoseInHand_Person", null, false);
         h.hoseInHand_Person.transform.position = new Vector3(0, 50, 0);
-        h.hoseInHand_Person.AddComponent<FireHoseRaycast_Detector>().rayDistance = 100;
+        h.hoseInHand_Person.AddComponent<FireHoseRaycast_Detector>().rayDistance = 1500;
         h.sprayWater = Make("sprayWater", null, false);
         h.ActionButton = MakeButton("ActionButton", null, () =>
         {

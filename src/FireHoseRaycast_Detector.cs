@@ -11,7 +11,7 @@ public class FireHoseRaycast_Detector : MonoBehaviour {
         RaycastHit hit;
         Vector3 fwd = transform.TransformDirection(Vector3.forward);
 
-        if (Physics.Raycast(transform.position, fwd * rayDistance, out hit))
+        if (Physics.Raycast(transform.position, fwd, out hit, rayDistance))
         {
             Debug.Log(hit.collider.name);
             if (hit.collider.CompareTag("Fire"))

@@ -1074,8 +1074,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
         // The text is read at indexNum before the index moves. The level object must carry a
         // SecondaryObjective_Assign component.
         secObjective_dailoug.transform.GetChild(1).GetChild(0).GetComponent<Text>().text= totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().objectives[totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().indexNum];
-        // The index only advances while it is below the array length.
-        if (totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().indexNum< totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().objectives.Length)
+        // The index only advances while another objective follows, so later pop-ups show the last.
+        if (totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().indexNum< totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().objectives.Length - 1)
         {
             totalLevels[selectedLevel_Prefs].GetComponent<SecondaryObjective_Assign>().indexNum++;
         }    

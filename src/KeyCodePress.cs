@@ -121,8 +121,9 @@ public class KeyCodePress : MonoBehaviour
         keysPressed = null;
         arrayIndex = 0;
         confirmationIndex = 0;
-        // The buffer is always rebuilt with four slots, whatever arrayLength is.
-        keysPressed = new int[ 4 ];
+        // The buffer is rebuilt with arrayLength slots, so the confirm button comes back once the
+        // code is entered again.
+        keysPressed = new int[ arrayLength ];
         CodeBox.color = Color.white;
         
         Debug.Log ( "Code cancell" );
@@ -188,7 +189,6 @@ public class KeyCodePress : MonoBehaviour
             Debug.Log ( "Code confirmed" ); 
 
 
-            rightKeyCode.Stop();
             StartCoroutine(Keypaddoff());
 
             
@@ -196,14 +196,13 @@ public class KeyCodePress : MonoBehaviour
     }
     /// <summary>
     /// Deactivating the object after half a second hides the keypad. It also stops any coroutines
-    /// still running on it.
+    /// still running on it. The success sound plays until then.
     /// </summary>
     public IEnumerator Keypaddoff()
     {
-        rightKeyCode.Stop();
-
         yield return new WaitForSeconds(0.5f);
         
+        rightKeyCode.Stop();
 
         textkeyCodeEnteredTextField.text = string.Empty;
         CodeBox.color = Color.white;

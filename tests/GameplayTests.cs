@@ -274,7 +274,7 @@ public class GameplayTests : MissionTest
         Assert.Equal("Level 6 secondary objective 1", Text("secObjective_dailoug_text"));
         Do("send Gameplay SecObjecPopup", "wait 2");
         Assert.Equal("Level 6 secondary objective 2", Text("secObjective_dailoug_text"));
-        Assert.Equal(2, Obj("Level6").GetComponent<SecondaryObjective_Assign>().indexNum);
+        Assert.Equal(1, Obj("Level6").GetComponent<SecondaryObjective_Assign>().indexNum);
     }
 
     [Fact]

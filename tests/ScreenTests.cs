@@ -61,6 +61,13 @@ public class ScreenTests : MissionTest
         Assert.Equal(1, gsh.fireSlider.value);
 
         Obj("thirdPersonPlayer").SetActive(false);
+        FireHoseRaycast_Detector hose = Part<FireHoseRaycast_Detector>("hoseInHand_Person");
+        float reach = hose.rayDistance;
+        hose.rayDistance = 300;
+        Do("wait 1");
+        Assert.Equal(1, gsh.fireSlider.value);
+
+        hose.rayDistance = reach;
         Do("wait 22");
         Assert.False(Active("fireSlider"));
         Assert.True(Active("sprayWater"));
@@ -86,8 +93,22 @@ public class ScreenTests : MissionTest
         Assert.Equal(Color.green, Part<Image>("CodeBox").color);
         Do("wait 0.48");
         Assert.True(Active("KeypadCanvas"));
+        Assert.True(Part<AudioSource>("rightKeyCode").isPlaying);
         Do("wait 0.04");
         Assert.False(Active("KeypadCanvas"));
+        Assert.False(Part<AudioSource>("rightKeyCode").isPlaying);
+    }
+
+    [Fact]
+    public void ACancelKeepsTheKeypadsCodeLength()
+    {
+        KeyCodePress keypad = OpenKeypad();
+        keypad.arrayLength = 3;
+        Do("click Cancel", "wait 2.1");
+        Type(keypad.vaultkeyCode.Take(3).ToArray());
+        Assert.True(Part<Button>("Confirm").interactable);
+        Do("click Confirm");
+        Assert.Equal(Color.green, Part<Image>("CodeBox").color);
     }
 
     [Fact]

@@ -93,9 +93,10 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>
-        /// The nearest active collider along the ray; one round the origin is not hit.
+        /// The nearest active collider along the ray within maxDistance; one round the origin is not
+        /// hit.
         /// </summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
             Vector3 dir = direction.normalized;
@@ -111,7 +112,7 @@ namespace UnityEngine
                 if (toCentre.sqrMagnitude <= radius2 || along < 0 || miss2 > radius2)
                     continue;
                 float distance = along - (float)Math.Sqrt(radius2 - miss2);
-                if (hitInfo.collider == null || distance < hitInfo.distance)
+                if (distance <= maxDistance && (hitInfo.collider == null || distance < hitInfo.distance))
                     hitInfo = new RaycastHit { collider = collider, distance = distance };
             }
             return hitInfo.collider != null;
